@@ -30,9 +30,9 @@ namespace USBDongleTool
         }
 
         /// <summary>
-        /// Writes the new password and closes with OK only when the old password equals the stored
-        /// one, and the new one is not empty and equals the confirmation. The first failing check
-        /// is reported and nothing is written.
+        /// Writes the new password and closes with OK only when the old password is not empty and
+        /// equals the stored one, and the new one is not empty and equals the confirmation. The
+        /// first failing check is reported and nothing is written.
         /// </summary>
         private void okButton_Click(object sender, EventArgs e)
         {
@@ -41,7 +41,7 @@ namespace USBDongleTool
             string oldPassword = oldPasswordTextBox.Text;
             string newPassword = newPasswordTextBox.Text;
 
-            if (!string.Equals(oldPassword, value.ToString(), StringComparison.Ordinal))
+            if (oldPassword.Length == 0 || !string.Equals(oldPassword, value.ToString(), StringComparison.Ordinal))
             {
                 MessageBox.Show("The old password is wrong!");
                 oldPasswordTextBox.Focus();

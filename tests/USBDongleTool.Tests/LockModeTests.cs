@@ -47,6 +47,23 @@ namespace USBDongleTool.Tests
             return Log.Split(new[] { "Dongle is ready." }, StringSplitOptions.None).Length - 1;
         }
 
+        /// <summary>
+        /// Sends the form the Windows message of a device of this type arriving.
+        /// </summary>
+        private void DeviceChange(uint deviceType)
+        {
+            IntPtr header = Marshal.AllocHGlobal(12);
+            try
+            {
+                Marshal.StructureToPtr(new HIDToolMainForm.DEV_BROADCAST_HDR { dbchSize = 12, dbchDeviceType = deviceType }, header, false);
+                Ui.Call(m_form, "WndProc", Message.Create(m_form.Handle, 0x0219, new IntPtr(0x8000), header));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(header);
+            }
+        }
+
         private void Detect()
         {
             Ui.Click(m_form, "detectButton");
@@ -134,6 +151,18 @@ namespace USBDongleTool.Tests
             Assert.Contains(",UNLOCK,PASS,", CsvRows()[CsvRows().Length - 2]);
             Detect();
             Assert.True(Enabled("lockButton"));
+        }
+
+        [Fact]
+        public void LockFailsWhenTheHeadsetWentAwaySinceDetect()
+        {
+            Detect();
+            Environment.SetEnvironmentVariable("RTKHID_STUB_NO_HEADSET", "1");
+            DeviceChange(3);
+
+            Assert.Equal("Lock Fail!", Press("lockButton"));
+            Assert.Contains("Error: Lock, operation fail.", Log);
+            Assert.Contains(",LOCK,FAIL,", CsvRows()[CsvRows().Length - 2]);
         }
 
         [Fact]
@@ -231,23 +260,11 @@ namespace USBDongleTool.Tests
         [Fact]
         public void PortArrivalReinitialisesTheDongle()
         {
-            Message message = Message.Create(m_form.Handle, 0x0219, new IntPtr(0x8000), IntPtr.Zero);
-            IntPtr header = Marshal.AllocHGlobal(12);
-            try
-            {
-                Marshal.StructureToPtr(new HIDToolMainForm.DEV_BROADCAST_HDR { dbchSize = 12, dbchDeviceType = 5 }, header, false);
-                message.LParam = header;
-                Ui.Call(m_form, "WndProc", message);
-                Assert.Equal(1, ReadyCount());
+            DeviceChange(5);
+            Assert.Equal(1, ReadyCount());
 
-                Marshal.StructureToPtr(new HIDToolMainForm.DEV_BROADCAST_HDR { dbchSize = 12, dbchDeviceType = 3 }, header, false);
-                Ui.Call(m_form, "WndProc", message);
-                Assert.Equal(2, ReadyCount());
-            }
-            finally
-            {
-                Marshal.FreeHGlobal(header);
-            }
+            DeviceChange(3);
+            Assert.Equal(2, ReadyCount());
         }
 
         [Fact]
