@@ -39,8 +39,8 @@ namespace Utils
         {
             List<string> lines = new List<string>(File.Exists(path) ? File.ReadAllLines(path) : new string[0]);
             string item = key + "=" + value;
-            int sectionLine = FindSection(lines.ToArray(), section);
-            int keyLine = FindKey(lines.ToArray(), sectionLine, key);
+            int sectionLine = FindSection(lines, section);
+            int keyLine = FindKey(lines, sectionLine, key);
             if (keyLine >= 0)
             {
                 lines[keyLine] = item;
@@ -60,9 +60,9 @@ namespace Utils
         /// <summary>
         /// Index of the "[section]" line, or -1.
         /// </summary>
-        private static int FindSection(string[] lines, string section)
+        private static int FindSection(IList<string> lines, string section)
         {
-            for (int i = 0; i < lines.Length; ++i)
+            for (int i = 0; i < lines.Count; ++i)
             {
                 if (string.Equals(lines[i].Trim(), "[" + section + "]", StringComparison.OrdinalIgnoreCase))
                 {
@@ -75,13 +75,13 @@ namespace Utils
         /// <summary>
         /// Index of the key's line inside the section that starts at sectionLine, or -1.
         /// </summary>
-        private static int FindKey(string[] lines, int sectionLine, string key)
+        private static int FindKey(IList<string> lines, int sectionLine, string key)
         {
             if (sectionLine < 0)
             {
                 return -1;
             }
-            for (int i = sectionLine + 1; i < lines.Length && !lines[i].Trim().StartsWith("["); ++i)
+            for (int i = sectionLine + 1; i < lines.Count && !lines[i].Trim().StartsWith("["); ++i)
             {
                 int eq = lines[i].IndexOf('=');
                 if (eq > 0 && string.Equals(lines[i].Substring(0, eq).Trim(), key, StringComparison.OrdinalIgnoreCase))

@@ -59,6 +59,14 @@ namespace USBDongleTool.Tests
             return Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName) + "\\" + name;
         }
 
+        /// <summary>
+        /// Today's log file.
+        /// </summary>
+        public static string DayLog()
+        {
+            return Path.Combine(LogMgr.Instance.LogFolder, DateTime.Now.ToString("yyyyMMdd") + ".log");
+        }
+
         public static T Get<T>(object obj, string field)
         {
             return (T)obj.GetType().GetField(field, ANY).GetValue(obj);

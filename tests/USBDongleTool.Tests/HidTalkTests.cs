@@ -52,9 +52,9 @@ namespace USBDongleTool.Tests
             get { return Ui.Get<ToolStrip>(m_form, "buttonToolStrip").Items; }
         }
 
-        private void MouseDown(ToolStripItem item, MouseButtons button)
+        private static void MouseDown(HIDToolMainForm form, ToolStripItem item, MouseButtons button)
         {
-            Ui.Call(m_form, "TsItem_MouseDown", item, new MouseEventArgs(button, 1, 0, 0, 0));
+            Ui.Call(form, "TsItem_MouseDown", item, new MouseEventArgs(button, 1, 0, 0, 0));
         }
 
         private static void Menu(object form, string item, params Action<Form>[] answers)
@@ -145,17 +145,17 @@ namespace USBDongleTool.Tests
             Assert.Equal("ping", Strip[0].Text);
             Assert.Contains("\"ping\"", File.ReadAllText(json));
 
-            MouseDown(Strip[0], MouseButtons.Right);
+            MouseDown(m_form, Strip[0], MouseButtons.Right);
             Menu(m_form, "editButtonToolStripMenuItem", Ui.Fill("okButton", "dataTextBox", "0A"));
             using (HIDToolMainForm again = Ui.Show(new HIDToolMainForm()))
             {
                 ToolStripItem item = Ui.Get<ToolStrip>(again, "buttonToolStrip").Items[0];
                 Assert.Equal("ping", item.Text);
-                Ui.Call(again, "TsItem_MouseDown", item, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                MouseDown(again, item, MouseButtons.Left);
                 Assert.Equal("0A", Ui.Text(again, "sendDataTextBox"));
             }
 
-            MouseDown(Strip[0], MouseButtons.Right);
+            MouseDown(m_form, Strip[0], MouseButtons.Right);
             Menu(m_form, "deleteButtonToolStripMenuItem");
             Assert.Empty(Strip);
             Assert.Equal("[]", File.ReadAllText(json));
@@ -166,7 +166,7 @@ namespace USBDongleTool.Tests
         {
             Menu(m_form, "createButtonToolStripMenuItem", Ui.Fill("okButton", "labelTextBox", "ping", "dataTextBox", "1,a0"));
 
-            MouseDown(Strip[0], MouseButtons.Left);
+            MouseDown(m_form, Strip[0], MouseButtons.Left);
 
             Assert.Equal("01 A0", Ui.Text(m_form, "sendDataTextBox"));
         }

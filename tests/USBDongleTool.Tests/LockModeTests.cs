@@ -80,6 +80,15 @@ namespace USBDongleTool.Tests
             return Ui.Text(m_form, "resultLabel");
         }
 
+        /// <summary>
+        /// The result row of the last record, the row before its STOP row.
+        /// </summary>
+        private static string ResultRow()
+        {
+            string[] rows = CsvRows();
+            return rows[rows.Length - 2];
+        }
+
         private static string[] CsvRows()
         {
             CSVMgr.Instance.Close();
@@ -105,7 +114,7 @@ namespace USBDongleTool.Tests
             Assert.Equal(LogMgr.Instance.LogFolder, Ui.Text(m_form, "logFolderTextBox"));
             Assert.Contains("Password=1", File.ReadAllText(PASSWORD_INI));
             Assert.Contains("[Information] Dongle is ready.",
-                File.ReadAllText(Path.Combine(LogMgr.Instance.LogFolder, DateTime.Now.ToString("yyyyMMdd") + ".log")));
+                File.ReadAllText(Ui.DayLog()));
             Assert.False(Enabled("lockButton"));
             Assert.False(Enabled("unlockButton"));
         }
@@ -131,7 +140,7 @@ namespace USBDongleTool.Tests
         {
             Detect();
             Assert.Equal("Lock Success!", Press("lockButton"));
-            Assert.Contains(",LOCK,PASS,,,00 E0 4C 11 22 33,00 E0 4C 44 55 66,", CsvRows()[CsvRows().Length - 2]);
+            Assert.Contains(",LOCK,PASS,,,00 E0 4C 11 22 33,00 E0 4C 44 55 66,", ResultRow());
 
             Detect();
             Assert.Contains("Headset status - Locked.", Log);
@@ -148,7 +157,7 @@ namespace USBDongleTool.Tests
 
             Assert.Equal("UnLock Success!", Press("unlockButton"));
             Assert.False(Enabled("unlockButton"));
-            Assert.Contains(",UNLOCK,PASS,", CsvRows()[CsvRows().Length - 2]);
+            Assert.Contains(",UNLOCK,PASS,", ResultRow());
             Detect();
             Assert.True(Enabled("lockButton"));
         }
@@ -162,7 +171,7 @@ namespace USBDongleTool.Tests
 
             Assert.Equal("Lock Fail!", Press("lockButton"));
             Assert.Contains("Error: Lock, operation fail.", Log);
-            Assert.Contains(",LOCK,FAIL,", CsvRows()[CsvRows().Length - 2]);
+            Assert.Contains(",LOCK,FAIL,", ResultRow());
         }
 
         [Fact]
@@ -181,7 +190,7 @@ namespace USBDongleTool.Tests
             Assert.False(Enabled("lockButton"));
             Assert.False(Enabled("unlockButton"));
             Assert.True(Enabled("factoryResetButton"));
-            Assert.Contains(",DETECT,PASS,DISCONNECTED,0,00 E0 4C 11 22 33,00 00 00 00 00 00,", CsvRows()[CsvRows().Length - 2]);
+            Assert.Contains(",DETECT,PASS,DISCONNECTED,0,00 E0 4C 11 22 33,00 00 00 00 00 00,", ResultRow());
         }
 
         [Fact]
@@ -195,7 +204,7 @@ namespace USBDongleTool.Tests
 
             Assert.Equal("Factory Reset Success!", Press("factoryResetButton"));
             Assert.False(Enabled("factoryResetButton"));
-            Assert.Contains(",FACTORY_RESET,PASS,", CsvRows()[CsvRows().Length - 2]);
+            Assert.Contains(",FACTORY_RESET,PASS,", ResultRow());
             Detect();
             Assert.Equal("", Ui.Text(m_form, "headsetTextBox"));
             Assert.EndsWith("Dongle lock status: Unlocked", Ui.Text(m_form, "resultLabel"));
@@ -253,7 +262,7 @@ namespace USBDongleTool.Tests
             }
 
             Assert.Contains("Error: detect no device.", Log);
-            Assert.Contains(",DETECT,FAIL,DISCONNECTED,0,,,0", CsvRows()[CsvRows().Length - 2]);
+            Assert.Contains(",DETECT,FAIL,DISCONNECTED,0,,,0", ResultRow());
             Assert.False(Enabled("lockButton"));
         }
 

@@ -6,7 +6,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using USBDongleTool.DeviceControl;
-using Utils.Logger;
 using Xunit;
 
 namespace USBDongleTool.Tests
@@ -39,7 +38,7 @@ namespace USBDongleTool.Tests
 
             Assert.Equal(DongleIOLastError.DongleCmdLockCmdFail, m_dongle.DongleOperateLastError);
             Assert.Contains("[DEBUG] Lock: True, rcv: 27-21-02-00-01-01",
-                File.ReadAllText(Path.Combine(LogMgr.Instance.LogFolder, DateTime.Now.ToString("yyyyMMdd") + ".log")));
+                File.ReadAllText(Ui.DayLog()));
         }
 
         [Fact]
