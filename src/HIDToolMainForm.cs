@@ -1469,7 +1469,7 @@ namespace USBDongleTool
         /// </summary>
         private void ButtonToolStrip_MouseDown(object sender, MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Right && e.Clicks == 1)
+            if (e.Button == MouseButtons.Right && e.Clicks == 1 && buttonToolStrip.GetItemAt(e.Location) == null)
             {
                 createButtonToolStripMenuItem.Enabled = true;
                 deleteButtonToolStripMenuItem.Enabled = false;

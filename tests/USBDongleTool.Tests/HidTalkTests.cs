@@ -52,9 +52,13 @@ namespace USBDongleTool.Tests
             get { return Ui.Get<ToolStrip>(m_form, "buttonToolStrip").Items; }
         }
 
+        /// <summary>
+        /// A click on a strip item under Mono: the item's MouseDown, then the strip's at a point inside the item.
+        /// </summary>
         private static void MouseDown(HIDToolMainForm form, ToolStripItem item, MouseButtons button)
         {
             Ui.Call(form, "TsItem_MouseDown", item, new MouseEventArgs(button, 1, 0, 0, 0));
+            Ui.Call(form, "ButtonToolStrip_MouseDown", item.Owner, new MouseEventArgs(button, 1, item.Bounds.X + 2, item.Bounds.Y + 2, 0));
         }
 
         private static void Menu(object form, string item, params Action<Form>[] answers)
@@ -146,6 +150,7 @@ namespace USBDongleTool.Tests
             Assert.Contains("\"ping\"", File.ReadAllText(json));
 
             MouseDown(m_form, Strip[0], MouseButtons.Right);
+            Assert.True(Ui.Get<ToolStripMenuItem>(m_form, "editButtonToolStripMenuItem").Enabled);
             Menu(m_form, "editButtonToolStripMenuItem", Ui.Fill("okButton", "dataTextBox", "0A"));
             using (HIDToolMainForm again = Ui.Show(new HIDToolMainForm()))
             {
@@ -156,6 +161,7 @@ namespace USBDongleTool.Tests
             }
 
             MouseDown(m_form, Strip[0], MouseButtons.Right);
+            Assert.True(Ui.Get<ToolStripMenuItem>(m_form, "deleteButtonToolStripMenuItem").Enabled);
             Menu(m_form, "deleteButtonToolStripMenuItem");
             Assert.Empty(Strip);
             Assert.Equal("[]", File.ReadAllText(json));
