@@ -114,8 +114,8 @@ namespace USBDongleTool.DeviceControl
                 TypeConvertUtil.ConvertToUshort(tempStrBuilder.ToString(), ref vid);
                 setting.vid = vid;
 
-                IniFileManager.ReadIniItem("USB", "Pid", "0x875c", tempStrBuilder, 0x20, cfgFilePath);
-                ushort pid = 0x875c;
+                IniFileManager.ReadIniItem("USB", "Pid", "0x875b", tempStrBuilder, 0x20, cfgFilePath);
+                ushort pid = 0x875b;
                 TypeConvertUtil.ConvertToUshort(tempStrBuilder.ToString(), ref pid);
                 setting.pid = pid;
             }

@@ -248,12 +248,17 @@ namespace USBDongleTool.Tests
         }
 
         [Fact]
-        public void DetectWithAnotherVidFindsNoDevice()
+        public void DetectOpensTheDongleThatConfigIniNames()
         {
             string config = Ui.BesideProcess("config.ini");
-            File.WriteAllText(config, "[USB]\r\nVid=0x1234\r\nPid=0x875b\r\n");
             try
             {
+                // Without a Pid key the built-in Pid stays.
+                File.WriteAllText(config, "[USB]\r\nVid=0x0bda\r\n");
+                Detect();
+                Assert.Contains(",DETECT,PASS,CONNECTED,", ResultRow());
+
+                File.WriteAllText(config, "[USB]\r\nVid=0x1234\r\nPid=0x875b\r\n");
                 Detect();
             }
             finally
