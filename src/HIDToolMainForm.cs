@@ -342,15 +342,15 @@ namespace USBDongleTool
         /// with the elapsed time in the CSV and shows the result. Lock is disabled before the call
         /// and is not re-enabled here.
         /// </summary>
-        private void lockButton_Click(object sender, EventArgs e)
+        private async void lockButton_Click(object sender, EventArgs e)
         {
             DisableButton(lockButton);
             FillLabel(resultLabel, "Locking...", true);
             m_isRunning = true;
-            // The task is started but not awaited, so the handler returns at once. Everything
-            // inside the task runs on a pool thread and touches controls only through the
-            // Invoke-based helpers.
-            System.Threading.Tasks.Task.Run(() =>
+            // The task is awaited, so m_isRunning, and with it the close guard, stays set until
+            // the lock call has finished. Everything inside the task runs on a pool thread and
+            // touches controls only through the Invoke-based helpers.
+            await System.Threading.Tasks.Task.Run(() =>
             {
                 Stopwatch sp = new Stopwatch();
                 sp.Start();
@@ -392,12 +392,12 @@ namespace USBDongleTool
         /// Mirror of lockButton_Click with EnableLock(false). The result is logged as UNLOCK, and
         /// Unlock stays disabled after the attempt.
         /// </summary>
-        private void unlockButton_Click(object sender, EventArgs e)
+        private async void unlockButton_Click(object sender, EventArgs e)
         {
             DisableButton(unlockButton);
             FillLabel(resultLabel, "UnLocking...", true);
             m_isRunning = true;
-            System.Threading.Tasks.Task.Run(() =>
+            await System.Threading.Tasks.Task.Run(() =>
             {
                 Stopwatch sp = new Stopwatch();
                 sp.Start();
@@ -438,12 +438,12 @@ namespace USBDongleTool
         /// detected addresses. On failure the button is turned back on so the reset can be retried;
         /// on success it stays disabled.
         /// </summary>
-        private void factoryResetButton_Click(object sender, EventArgs e)
+        private async void factoryResetButton_Click(object sender, EventArgs e)
         {
             DisableButton(factoryResetButton);
             FillLabel(resultLabel, "Factory reset...", true);
             m_isRunning = true;
-            System.Threading.Tasks.Task.Run(() =>
+            await System.Threading.Tasks.Task.Run(() =>
             {
                 Stopwatch sp = new Stopwatch();
                 sp.Start();

@@ -71,7 +71,7 @@ namespace USBDongleTool.Tests
         }
 
         /// <summary>
-        /// Presses a lock-tab button whose task is not awaited and waits for its result label.
+        /// Presses a lock-tab button and waits for its result label.
         /// </summary>
         private string Press(string button)
         {
@@ -282,13 +282,26 @@ namespace USBDongleTool.Tests
         }
 
         [Fact]
-        public void ClosingIsRefusedWhileDetectRuns()
+        public void ClosingIsRefusedWhileADongleActionRuns()
         {
-            Ui.Click(m_form, "detectButton");
-            Assert.Equal(new[] { "Please wait until all the operations end." }, Ui.Answering(m_form.Close));
-            Assert.False(m_form.IsDisposed);
+            Action<string> closeDuring = button =>
+            {
+                Ui.Click(m_form, button);
+                Assert.Equal(new[] { "Please wait until all the operations end." }, Ui.Answering(m_form.Close));
+                Assert.False(m_form.IsDisposed);
+                Ui.PumpUntil(() => !Ui.Get<bool>(m_form, "m_isRunning"));
+            };
+            closeDuring("detectButton");
+            closeDuring("lockButton");
+            closeDuring("detectButton");
+            closeDuring("unlockButton");
+            Assert.Equal("UnLock Success!", Ui.Text(m_form, "resultLabel"));
+            Environment.SetEnvironmentVariable("RTKHID_STUB_NO_HEADSET", "1");
+            Assert.True(OpenFactoryReset("1"));
+            closeDuring("detectButton");
+            closeDuring("factoryResetButton");
+            Assert.Equal("Factory Reset Success!", Ui.Text(m_form, "resultLabel"));
 
-            Ui.PumpUntil(() => !Ui.Get<bool>(m_form, "m_isRunning"));
             m_form.Close();
             Assert.True(m_form.IsDisposed);
         }
