@@ -1013,8 +1013,11 @@ namespace USBDongleTool
 
                 indexComboBox.Items.Add(i.ToString());
 
-                // Removes the trailing ", " left by the loop.
-                reportIDSB.Remove(reportIDSB.Length - 2, 2);
+                // Removes the trailing ", " left by the loop, if any report ID was added.
+                if (reportIDSB.Length > 0)
+                {
+                    reportIDSB.Remove(reportIDSB.Length - 2, 2);
+                }
                 lvi.SubItems.Add(reportIDSB.ToString());
 
                 lvi.SubItems.Add(m_hidDeviceInfos[i].DevicePathName);

@@ -6,11 +6,14 @@
  *    record and 0x23 factory reset with one 64-byte input report each;
  *  - its linked headset (address 00:E0:4C:44:55:66), which can be locked;
  *  - for HID Talk, two HID devices whose output reports are echoed back as
- *    input reports from a listener thread and whose feature reports are kept.
+ *    input reports from a listener thread and whose feature reports are kept,
+ *    and a third device with no reports.
  * Environment ("set" = non-empty and not "0"):
  *  RTKHID_STUB_NO_HEADSET  no headset linked; read at every RTKHIDEnumDevice.
  *  RTKHID_STUB_LOCKED      dongle starts locked to its headset; read at the
  *                          first enumeration that finds the dongle only.
+ *  RTKHID_STUB_EMPTY_DEVICE HID Talk also lists the device with no reports;
+ *                          read at every RTKHIDTalkDetectDevices.
  * Lock state then lives in memory for the life of the process.
  */
 #include <pthread.h>
@@ -59,11 +62,12 @@ static const uint8_t dongle_addr[ADDR_LEN] = {0x00, 0xE0, 0x4C, 0x11, 0x22, 0x33
 static const uint8_t headset_addr[ADDR_LEN] = {0x00, 0xE0, 0x4C, 0x44, 0x55, 0x66};
 
 /* HID Talk devices: path, report collections, input/output/feature lengths. */
-static const HID_DEVICE_INFO talk_table[DEV_COUNT] = {
+static const HID_DEVICE_INFO talk_table[DEV_COUNT + 1] = {
     {"\\\\?\\hid#vid_0bda&pid_875b#sim0", 2,
      {{1, {0x24}}, {1, {0x27}}}, 64, 64, 64},
     {"\\\\?\\hid#vid_1234&pid_0001#sim1", 2,
      {{2, {0x01, 0x02}}, {2, {0x02, 0x05}}}, 32, 33, 9},
+    {"\\\\?\\hid#vid_1234&pid_0002#sim2", 0, {{0}}, 8, 8, 8},
 };
 
 static pthread_mutex_t g_lock = PTHREAD_MUTEX_INITIALIZER;
@@ -88,7 +92,7 @@ static pthread_t g_thread;
 static InputCb g_input_cb;
 static struct { uint16_t len; uint8_t buf[REPORT_MAX]; } g_queue[QUEUE_LEN];
 static int g_q_head, g_q_count;
-static uint8_t g_feat[DEV_COUNT][256][REPORT_MAX];   /* zero-padded */
+static uint8_t g_feat[DEV_COUNT + 1][256][REPORT_MAX];   /* zero-padded */
 
 static int env_set(const char *name)
 {
@@ -110,7 +114,13 @@ EXPORT int RTKHIDUnRegisterErrCallback(void) { LOCKED(g_err_cb = NULL); return 0
 EXPORT int RTKHIDUnRegisterCallback(void) { LOCKED(g_input_cb = NULL); return 0; }
 EXPORT int RTKHIDClearListenEvent(void) { LOCKED(g_q_head = g_q_count = 0); return 0; }
 EXPORT int RTKHIDTalkInputRegisterCallback(InputCb cb) { LOCKED(g_input_cb = cb); return 0; }
-EXPORT int RTKHIDTalkDetectDevices(void) { LOCKED(g_dev_count = DEV_COUNT); return DEV_COUNT; }
+EXPORT int RTKHIDTalkDetectDevices(void)
+{
+    int n = DEV_COUNT + env_set("RTKHID_STUB_EMPTY_DEVICE");
+
+    LOCKED(g_dev_count = n);
+    return n;
+}
 EXPORT int RTKHIDTalkGetDeviceNumber(void) { int n; LOCKED(n = g_dev_count); return n; }
 
 /* Finds the dongle by VID/PID. Each call starts a fresh, unopened connection

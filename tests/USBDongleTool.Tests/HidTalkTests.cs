@@ -76,6 +76,18 @@ namespace USBDongleTool.Tests
             Assert.Equal("01, 02, 05", list.Items[1].SubItems[2].Text);
             Assert.NotEqual(list.Items[0].SubItems[3].Text, list.Items[1].SubItems[3].Text);
             Assert.Equal(2, Ui.Get<ComboBox>(m_form, "indexComboBox").Items.Count);
+
+            Environment.SetEnvironmentVariable("RTKHID_STUB_EMPTY_DEVICE", "1");
+            try
+            {
+                Ui.Click(m_form, "refreshButton");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("RTKHID_STUB_EMPTY_DEVICE", null);
+            }
+            Assert.Equal(3, list.Items.Count);
+            Assert.Equal("", list.Items[2].SubItems[2].Text);
         }
 
         [Fact]
