@@ -1132,7 +1132,7 @@ namespace USBDongleTool
 
         /// <summary>
         /// Reads a feature report. The typed bytes, usually starting with the report ID, are
-        /// zero-padded to the feature report length. The library fills the same buffer, which is
+        /// zero-padded or cut to the feature report length. The library fills the same buffer, which is
         /// read back for size bytes and logged on success; on failure the request bytes are logged.
         /// </summary>
         private void getFeatureButton_Click(object sender, EventArgs e)
@@ -1155,7 +1155,7 @@ namespace USBDongleTool
 
             byte[] dataM = new byte[size];
             Array.Clear(dataM, 0, size);
-            Array.Copy(dataBlock, dataM, dataBlock.Length);
+            Array.Copy(dataBlock, dataM, Math.Min(dataBlock.Length, (int)size));
 
             IntPtr dataPtr = TypeConvertUtil.BytesToIntPtr(dataM);
             int ret = ImportLib.RTKHIDTalkGetFeature(dataPtr, size, inSize);
@@ -1173,8 +1173,8 @@ namespace USBDongleTool
         }
 
         /// <summary>
-        /// Writes a feature report built the same way as GetFeature: typed bytes, then zero padding
-        /// up to the feature report length. On success the padded buffer is logged, on failure the
+        /// Writes a feature report built the same way as GetFeature: typed bytes, zero-padded or
+        /// cut to the feature report length. On success the padded buffer is logged, on failure the
         /// typed bytes.
         /// </summary>
         private void setFeatureButton_Click(object sender, EventArgs e)
@@ -1197,7 +1197,7 @@ namespace USBDongleTool
 
             byte[] dataM = new byte[size];
             Array.Clear(dataM, 0, size);
-            Array.Copy(dataBlock, dataM, dataBlock.Length);
+            Array.Copy(dataBlock, dataM, Math.Min(dataBlock.Length, (int)size));
 
             IntPtr dataPtr = TypeConvertUtil.BytesToIntPtr(dataM);
             if (ImportLib.RTKHIDTalkSetFeature(dataPtr, size, inSize) != 0)
@@ -1213,8 +1213,9 @@ namespace USBDongleTool
 
         /// <summary>
         /// Parses the send box as hex bytes separated by single spaces. Example: "01 A0 ff" gives
-        /// {0x01,0xA0,0xFF}. A token longer than two characters, or an empty token from a double
-        /// space, makes the whole result null, which the callers report as bad data.
+        /// {0x01,0xA0,0xFF}. A token longer than two characters, an empty token from a double
+        /// space, or a token that is not hex such as "4,", makes the whole result null, which the
+        /// callers report as bad data.
         /// </summary>
         private byte[] RetrieveDataBlock()
         {
@@ -1227,12 +1228,14 @@ namespace USBDongleTool
             List<byte> valList = new List<byte>();
             for (int i = 0; i < dataArray.Length; ++i)
             {
-                if (dataArray[i].Length > 2 || dataArray[i].Length == 0)
+                byte val;
+                if (dataArray[i].Length > 2 || dataArray[i].Length == 0 ||
+                    !byte.TryParse(dataArray[i], System.Globalization.NumberStyles.HexNumber, null, out val))
                 {
                     return null;
                 }
 
-                valList.Add(byte.Parse(dataArray[i], System.Globalization.NumberStyles.HexNumber));
+                valList.Add(val);
             }
 
             if (valList.Count == 0)

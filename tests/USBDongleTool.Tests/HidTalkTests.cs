@@ -147,8 +147,13 @@ namespace USBDongleTool.Tests
 
             string entry = Log.Substring(Log.IndexOf("GetFeature() ID# 0x24  Success"));
             Assert.Contains("\n24 0A 0B 00 00", entry);
-            Assert.Equal(new[] { "Please enter the correct data block" },
-                Ui.Answering(() => Send("getFeatureButton", "24  0A")));
+            Assert.Equal(new[] { "Please enter the correct data block", "Please enter the correct data block" },
+                Ui.Answering(() => { Send("getFeatureButton", "24  0A"); Send("getFeatureButton", "4,"); }));
+
+            // Bytes past the feature report length (64 here) are cut off.
+            Send("setFeatureButton", "24 " + string.Join(" ", Enumerable.Repeat("0C", 64)));
+            Send("getFeatureButton", "24 " + string.Join(" ", Enumerable.Repeat("00", 64)));
+            Assert.Contains("GetFeature() ID# 0x24  Success\n24 0C 0C", Log);
         }
 
         [Fact]
