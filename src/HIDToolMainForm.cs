@@ -1510,8 +1510,8 @@ namespace USBDongleTool
         }
 
         /// <summary>
-        /// Closing is refused while m_isRunning is set; otherwise lock-mode cleanup runs before the
-        /// form goes away.
+        /// Closing is refused while m_isRunning is set; otherwise a running HID listener is stopped
+        /// and lock-mode cleanup runs before the form goes away.
         /// </summary>
         private void Main_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
@@ -1520,6 +1520,11 @@ namespace USBDongleTool
                 e.Cancel = true;
                 MessageBox.Show("Please wait until all the operations end.");
                 return;
+            }
+            if (m_isStarted)
+            {
+                StopListen();
+                m_isStarted = false;
             }
             USBLockResetDongle();
         }
