@@ -1132,8 +1132,9 @@ namespace USBDongleTool
 
         /// <summary>
         /// Reads a feature report. The typed bytes, usually starting with the report ID, are
-        /// zero-padded or cut to the feature report length. The library fills the same buffer, which is
-        /// read back for size bytes and logged on success; on failure the request bytes are logged.
+        /// zero-padded or cut to the feature report length. The library fills the same buffer,
+        /// which is read back for size bytes and logged on success; on failure the request bytes
+        /// are logged.
         /// </summary>
         private void getFeatureButton_Click(object sender, EventArgs e)
         {
