@@ -208,7 +208,7 @@ namespace USBDongleTool.DeviceControl
             ImportLib.HIDReportCallbackDelegate lockCb = new ImportLib.HIDReportCallbackDelegate((pBuf, len) =>
             {
                 byte[] buf = TypeConvertUtil.IntPtrToBytes(pBuf, (int)len);
-                CmdEvent.LOCK_EVT_DATA det = default(CmdEvent.LOCK_EVT_DATA);
+                CmdEvent.LOCK_EVT_DATA lockEvt = default(CmdEvent.LOCK_EVT_DATA);
                 int evtLen = Marshal.SizeOf(typeof(CmdEvent.COMMON_EVT_DATA)) + Marshal.SizeOf(typeof(CmdEvent.LOCK_EVT_DATA));
                 m_logMgr.WriteLog(LogLevel.DEBUG, $"Lock: {isEnable.ToString()}, rcv: {BitConverter.ToString(buf, 0, evtLen)}");
 
@@ -217,7 +217,7 @@ namespace USBDongleTool.DeviceControl
                     return;
                 }
                 int evtOffset = Marshal.SizeOf(typeof(CmdEvent.COMMON_EVT_DATA));
-                int ret = ParseEvent(buf, evtOffset, buf.Length - evtOffset, ref det);
+                int ret = ParseEvent(buf, evtOffset, buf.Length - evtOffset, ref lockEvt);
                 if (ret != 0)
                 {
                     DongleOperateLastError = DongleIOLastError.DongleCmdErr;
@@ -226,19 +226,19 @@ namespace USBDongleTool.DeviceControl
                 // XOR is true when the reply's lock type disagrees with the request. For example,
                 // isEnable true with lockType 0 gives false ^ true = true, so the reply is
                 // rejected as not compatible.
-                if ((det.lockType == (byte)1) ^ isEnable)
+                if ((lockEvt.lockType == (byte)1) ^ isEnable)
                 {
                     DongleOperateLastError = DongleIOLastError.DongleCmdLockCmdEvtNotCompatible;
                     return;
                 }
                 // Status 1 means failure and status 2 means timeout. Any other status value
                 // reaches rst = 0.
-                if (det.status == 1)
+                if (lockEvt.status == 1)
                 {
                     DongleOperateLastError = DongleIOLastError.DongleCmdLockCmdFail;
                     return;
                 }
-                if (det.status == 2)
+                if (lockEvt.status == 2)
                 {
                     DongleOperateLastError = DongleIOLastError.DongleCmdLockCmdTimeout;
                     return;
@@ -277,7 +277,7 @@ namespace USBDongleTool.DeviceControl
         {
             int rst = -1;
             CmdEvent.DONGLE_LOCK_STATUS_DATA data = default(CmdEvent.DONGLE_LOCK_STATUS_DATA);
-            ImportLib.HIDReportCallbackDelegate detectCb = new ImportLib.HIDReportCallbackDelegate((pBuf, len) =>
+            ImportLib.HIDReportCallbackDelegate lockStatusCb = new ImportLib.HIDReportCallbackDelegate((pBuf, len) =>
             {
                 byte[] buf = TypeConvertUtil.IntPtrToBytes(pBuf, (int)len);
                 int evtLen = Marshal.SizeOf(typeof(CmdEvent.COMMON_EVT_DATA)) + Marshal.SizeOf(typeof(CmdEvent.DONGLE_LOCK_STATUS_DATA));
@@ -298,15 +298,15 @@ namespace USBDongleTool.DeviceControl
                 rst = 0;
             });
 
-            CmdEvent.NO_PAYLOAD_CMD_DATA detectCmd = new CmdEvent.NO_PAYLOAD_CMD_DATA
+            CmdEvent.NO_PAYLOAD_CMD_DATA lockStatusCmd = new CmdEvent.NO_PAYLOAD_CMD_DATA
             {
                 reportID = 0x24,
                 commandID = 0x22,
                 payloadLength = 0,
             };
             uint cmdLen = 0;
-            IntPtr pCmd = TypeConvertUtil.StructToIntPtr(detectCmd, ref cmdLen);
-            int sendRet = ImportLib.RTKHIDSendRequest(REQUEST_TYPE.REQ_COMMAND_WITH_COMPLETE, 0x22, pCmd, cmdLen, detectCb, 0x22, true, 5000);
+            IntPtr pCmd = TypeConvertUtil.StructToIntPtr(lockStatusCmd, ref cmdLen);
+            int sendRet = ImportLib.RTKHIDSendRequest(REQUEST_TYPE.REQ_COMMAND_WITH_COMPLETE, 0x22, pCmd, cmdLen, lockStatusCb, 0x22, true, 5000);
             if (sendRet != 0)
             {
                 DongleOperateLastError = DongleIOLastError.DongleCmdTimeout;
@@ -324,7 +324,7 @@ namespace USBDongleTool.DeviceControl
         internal int DongleFactoryReset()
         {
             int rst = -1;
-            ImportLib.HIDReportCallbackDelegate rstCb = new ImportLib.HIDReportCallbackDelegate((pBuf, len) =>
+            ImportLib.HIDReportCallbackDelegate resetCb = new ImportLib.HIDReportCallbackDelegate((pBuf, len) =>
             {
                 byte[] buf = TypeConvertUtil.IntPtrToBytes(pBuf, (int)len);
                 int evtLen = Marshal.SizeOf(typeof(CmdEvent.COMMON_EVT_DATA)) + Marshal.SizeOf(typeof(CmdEvent.DETECT_EVT_DATA));
@@ -338,15 +338,15 @@ namespace USBDongleTool.DeviceControl
                 rst = 0;
             });
 
-            CmdEvent.NO_PAYLOAD_CMD_DATA rstCmd = new CmdEvent.NO_PAYLOAD_CMD_DATA
+            CmdEvent.NO_PAYLOAD_CMD_DATA resetCmd = new CmdEvent.NO_PAYLOAD_CMD_DATA
             {
                 reportID = 0x24,
                 commandID = 0x23,
                 payloadLength = 0,
             };
             uint cmdLen = 0;
-            IntPtr pCmd = TypeConvertUtil.StructToIntPtr(rstCmd, ref cmdLen);
-            int sendRet = ImportLib.RTKHIDSendRequest(REQUEST_TYPE.REQ_COMMAND_WITH_COMPLETE, 0x23, pCmd, cmdLen, rstCb, 0x23, true, 10000);
+            IntPtr pCmd = TypeConvertUtil.StructToIntPtr(resetCmd, ref cmdLen);
+            int sendRet = ImportLib.RTKHIDSendRequest(REQUEST_TYPE.REQ_COMMAND_WITH_COMPLETE, 0x23, pCmd, cmdLen, resetCb, 0x23, true, 10000);
             if (sendRet != 0)
             {
                 DongleOperateLastError = DongleIOLastError.DongleCmdTimeout;
@@ -396,16 +396,16 @@ namespace USBDongleTool.DeviceControl
         /// </summary>
         private int ParseEvent<T>(byte[] buf, int offset, int len, ref T evtData)
         {
-            byte[] dets = new byte[len];
-            Array.Copy(buf, offset, dets, 0, len);
-            object detsObj = TypeConvertUtil.BytesToStruct(dets, 0, len, typeof(T));
-            if (null == detsObj)
+            byte[] evtBytes = new byte[len];
+            Array.Copy(buf, offset, evtBytes, 0, len);
+            object evtObj = TypeConvertUtil.BytesToStruct(evtBytes, 0, len, typeof(T));
+            if (null == evtObj)
             {
                 return -1;
             }
             // ChangeType to the object's own type returns the same boxed value, which the cast
             // then unboxes into T.
-            evtData = (T)Convert.ChangeType(detsObj, detsObj.GetType());
+            evtData = (T)Convert.ChangeType(evtObj, evtObj.GetType());
             return 0;
         }
 
