@@ -36,7 +36,7 @@ namespace USBDongleTool.DeviceControl
         /// </summary>
         internal void SetScenario()
         {
-            int ret = ImportLib.RTKSeMutualType(MUTUAL_TYPE.USBLOCK);
+            ImportLib.RTKSeMutualType(MUTUAL_TYPE.USBLOCK);
         }
         internal DongleHIDControl()
         {
@@ -108,16 +108,12 @@ namespace USBDongleTool.DeviceControl
             if (File.Exists(cfgFilePath))
             {
                 IniFileManager.ReadIniItem("USB", "Vid", "0x0bda", tempStrBuilder, 0x20, cfgFilePath);
-                // The local is seeded before the conversion updates it through ref, so setting.vid
-                // is always assigned a value.
-                ushort vid = 0x0bda;
-                TypeConvertUtil.ConvertToUshort(tempStrBuilder.ToString(), ref vid);
-                setting.vid = vid;
+                // The conversion updates the field through ref only when the text can be read, so
+                // the built-in value stays otherwise.
+                TypeConvertUtil.ConvertToUshort(tempStrBuilder.ToString(), ref setting.vid);
 
                 IniFileManager.ReadIniItem("USB", "Pid", "0x875b", tempStrBuilder, 0x20, cfgFilePath);
-                ushort pid = 0x875b;
-                TypeConvertUtil.ConvertToUshort(tempStrBuilder.ToString(), ref pid);
-                setting.pid = pid;
+                TypeConvertUtil.ConvertToUshort(tempStrBuilder.ToString(), ref setting.pid);
             }
             return setting;
         }
@@ -226,7 +222,7 @@ namespace USBDongleTool.DeviceControl
                 // XOR is true when the reply's lock type disagrees with the request. For example,
                 // isEnable true with lockType 0 gives false ^ true = true, so the reply is
                 // rejected as not compatible.
-                if ((lockEvt.lockType == (byte)1) ^ isEnable)
+                if ((lockEvt.lockType == 1) ^ isEnable)
                 {
                     DongleOperateLastError = DongleIOLastError.DongleCmdLockCmdEvtNotCompatible;
                     return;
@@ -403,9 +399,7 @@ namespace USBDongleTool.DeviceControl
             {
                 return -1;
             }
-            // ChangeType to the object's own type returns the same boxed value, which the cast
-            // then unboxes into T.
-            evtData = (T)Convert.ChangeType(evtObj, evtObj.GetType());
+            evtData = (T)evtObj;
             return 0;
         }
 
