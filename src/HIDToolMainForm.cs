@@ -251,10 +251,10 @@ namespace USBDongleTool
                 // CSV order per action: general header, then the result row, then the stop time.
                 m_csvMgr.UpdateGeneralHeader();
 
-                Stopwatch spBK = new Stopwatch();
-                spBK.Start();
+                Stopwatch sp = new Stopwatch();
+                sp.Start();
                 int ret = m_dongleCtrl.DetectDeviceStatus(ref detectEvt);
-                spBK.Stop();
+                sp.Stop();
 
                 EnableButton(detectButton, SystemColors.MenuHighlight);
                 // Link status is derived from the headset address: a null or all-zero address
@@ -267,7 +267,7 @@ namespace USBDongleTool
                     lockStatus = (byte)detectEvt.lockStatus,
                     dongleAddr = detectEvt.dongleAddr,
                     headsetAddr = detectEvt.headsetAddr,
-                    duration = (uint)spBK.ElapsedMilliseconds
+                    duration = (uint)sp.ElapsedMilliseconds
                 };
                 m_csvMgr.UpdateDetectResult(detectPatt);
                 m_csvMgr.UpdateStopTime();
@@ -405,14 +405,14 @@ namespace USBDongleTool
                     m_dongleHeadsetInfo.headsetAddr);
                 sp.Stop();
 
-                OptionalActionPattern lockPattern = new OptionalActionPattern
+                OptionalActionPattern unlockPattern = new OptionalActionPattern
                 {
                     result = (ret == 0) ? ((byte)CSVDetectResultType.PASS) : ((byte)CSVDetectResultType.FAIL),
                     dongleAddr = m_dongleHeadsetInfo.dongleAddr,
                     headsetAddr = m_dongleHeadsetInfo.headsetAddr,
                     duration = (uint)sp.ElapsedMilliseconds
                 };
-                m_csvMgr.UpdateOptionalActionResult(lockPattern, LogOperationType.UNLOCK);
+                m_csvMgr.UpdateOptionalActionResult(unlockPattern, LogOperationType.UNLOCK);
                 m_csvMgr.UpdateStopTime();
 
                 if (ret != 0)
@@ -453,14 +453,14 @@ namespace USBDongleTool
                 // The row reuses m_dongleHeadsetInfo. The reset is only offered when Detect found
                 // no headset, so the headset address stored here is the unlinked one from that
                 // pass.
-                OptionalActionPattern lockPattern = new OptionalActionPattern
+                OptionalActionPattern resetPattern = new OptionalActionPattern
                 {
                     result = (ret == 0) ? ((byte)CSVDetectResultType.PASS) : ((byte)CSVDetectResultType.FAIL),
                     dongleAddr = m_dongleHeadsetInfo.dongleAddr,
                     headsetAddr = m_dongleHeadsetInfo.headsetAddr,
                     duration = (uint)sp.ElapsedMilliseconds
                 };
-                m_csvMgr.UpdateOptionalActionResult(lockPattern, LogOperationType.FACTORY_RESET);
+                m_csvMgr.UpdateOptionalActionResult(resetPattern, LogOperationType.FACTORY_RESET);
                 m_csvMgr.UpdateStopTime();
 
                 if (ret != 0)
@@ -807,7 +807,7 @@ namespace USBDongleTool
         }
         #endregion
 
-        #region Hi-DTalk
+        #region HIDTalk
         /// <summary>
         /// The user-defined command buttons are saved as JSON next to the running executable, and
         /// this path is used for every load and save.
