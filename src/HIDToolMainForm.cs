@@ -264,7 +264,7 @@ namespace USBDongleTool
                 {
                     result = (ret == 0) ? ((byte)CSVDetectResultType.PASS) : ((byte)CSVDetectResultType.FAIL),
                     linkStatus = (ConvertToBTAddressString(detectEvt.headsetAddr).Length == 0) ? ((byte)CSVLinkStatus.DISCONNECTED) : ((byte)CSVLinkStatus.CONNECTED),
-                    lockStatus = (byte)detectEvt.lockStatus,
+                    lockStatus = detectEvt.lockStatus,
                     dongleAddr = detectEvt.dongleAddr,
                     headsetAddr = detectEvt.headsetAddr,
                     duration = (uint)sp.ElapsedMilliseconds
@@ -1002,7 +1002,7 @@ namespace USBDongleTool
                     Array.Copy(report.ReportIDs, idArr, idNum);
                     for (int k = 0; k < idNum; ++k)
                     {
-                        if (!reportIDDic.Keys.Contains<byte>(idArr[k]))
+                        if (!reportIDDic.Keys.Contains(idArr[k]))
                         {
                             reportIDDic.Add(idArr[k], true);
                             reportIDSB.Append(idArr[k].ToString("X2"));
@@ -1072,7 +1072,7 @@ namespace USBDongleTool
 
             Action action = new Action(() =>
             {
-                this.AddLogToTextBox(HIDToolMainForm.OperationType.InReport, datas, status);
+                this.AddLogToTextBox(OperationType.InReport, datas, status);
             });
 
             if (this.InvokeRequired)
@@ -1114,18 +1114,18 @@ namespace USBDongleTool
 
             byte[] outDataM = new byte[outSize];
             Array.Clear(outDataM, 0, outSize);
-            Array.Copy(dataBlock, outDataM, Math.Min(dataBlock.Length, (int)outSize));
+            Array.Copy(dataBlock, outDataM, Math.Min(dataBlock.Length, outSize));
 
             // The unmanaged copy belongs to this handler and is released with FreeHGlobal after
             // the call.
             IntPtr inOutDataPtr = TypeConvertUtil.BytesToIntPtr(outDataM);
             if (ImportLib.RTKHIDTalkSetOutputReport(inOutDataPtr, outSize, inSize) != 0)
             {
-                this.AddLogToTextBox(HIDToolMainForm.OperationType.OutReport, dataBlock, "Fail");
+                this.AddLogToTextBox(OperationType.OutReport, dataBlock, "Fail");
             }
             else
             {
-                this.AddLogToTextBox(HIDToolMainForm.OperationType.OutReport, outDataM, "Success");
+                this.AddLogToTextBox(OperationType.OutReport, outDataM, "Success");
             }
             Marshal.FreeHGlobal(inOutDataPtr);
         }
@@ -1156,7 +1156,7 @@ namespace USBDongleTool
 
             byte[] dataM = new byte[size];
             Array.Clear(dataM, 0, size);
-            Array.Copy(dataBlock, dataM, Math.Min(dataBlock.Length, (int)size));
+            Array.Copy(dataBlock, dataM, Math.Min(dataBlock.Length, size));
 
             IntPtr dataPtr = TypeConvertUtil.BytesToIntPtr(dataM);
             int ret = ImportLib.RTKHIDTalkGetFeature(dataPtr, size, inSize);
@@ -1164,11 +1164,11 @@ namespace USBDongleTool
 
             if (ret != 0)
             {
-                this.AddLogToTextBox(HIDToolMainForm.OperationType.GetFeature, dataBlock, "Fail");
+                this.AddLogToTextBox(OperationType.GetFeature, dataBlock, "Fail");
             }
             else
             {
-                this.AddLogToTextBox(HIDToolMainForm.OperationType.GetFeature, payload, "Success");
+                this.AddLogToTextBox(OperationType.GetFeature, payload, "Success");
             }
             Marshal.FreeHGlobal(dataPtr);
         }
@@ -1198,16 +1198,16 @@ namespace USBDongleTool
 
             byte[] dataM = new byte[size];
             Array.Clear(dataM, 0, size);
-            Array.Copy(dataBlock, dataM, Math.Min(dataBlock.Length, (int)size));
+            Array.Copy(dataBlock, dataM, Math.Min(dataBlock.Length, size));
 
             IntPtr dataPtr = TypeConvertUtil.BytesToIntPtr(dataM);
             if (ImportLib.RTKHIDTalkSetFeature(dataPtr, size, inSize) != 0)
             {
-                this.AddLogToTextBox(HIDToolMainForm.OperationType.SetFeature, dataBlock, "Fail");
+                this.AddLogToTextBox(OperationType.SetFeature, dataBlock, "Fail");
             }
             else
             {
-                this.AddLogToTextBox(HIDToolMainForm.OperationType.SetFeature, dataM, "Success");
+                this.AddLogToTextBox(OperationType.SetFeature, dataM, "Success");
             }
             Marshal.FreeHGlobal(dataPtr);
         }
@@ -1292,25 +1292,25 @@ namespace USBDongleTool
         /// as the report ID, the status, then the hex dump. The array must hold at least one byte.
         /// The device index is the combo box's current selection, even for incoming reports.
         /// </summary>
-        private void AddLogToTextBox(HIDToolMainForm.OperationType opType, byte[] array, string status)
+        private void AddLogToTextBox(OperationType opType, byte[] array, string status)
         {
             string timestamp = string.Format("@ {0:yyyy/MM/dd HH:mm:ss.fff} \r\n", DateTime.Now);
             string devIndex = string.Format("Device[{0:D}]: ", indexComboBox.SelectedIndex);
 
             string optype = string.Empty;
-            if (opType == HIDToolMainForm.OperationType.GetFeature)
+            if (opType == OperationType.GetFeature)
             {
                 optype = "GetFeature() ";
             }
-            else if (opType == HIDToolMainForm.OperationType.SetFeature)
+            else if (opType == OperationType.SetFeature)
             {
                 optype = "SetFeature() ";
             }
-            else if (opType == HIDToolMainForm.OperationType.OutReport)
+            else if (opType == OperationType.OutReport)
             {
                 optype = "OutReport() ";
             }
-            else if (opType == HIDToolMainForm.OperationType.InReport)
+            else if (opType == OperationType.InReport)
             {
                 optype = "InputHidD ";
             }
